@@ -802,6 +802,18 @@ namespace torneTec.MPExperimentAdapter
             return processorName;
         }
 
+        private void SetProcessorName(object index, string processorName)
+        {
+            // The same index check as GetProcessorName. The name is kept in the member's
+            // assignment info, where ProcessorName falls back to while no description names it.
+            if (memberCollection.Item(index) == null)
+            {
+                throw new COMException(CommonResources.IDS_EXCEPT_PROP_ARGUMENT_OUT_OF_RANGE);
+            }
+            MPMemberSubstitute member = (MPMemberSubstitute)memberCollection.Item(index);
+            member.AssignmentFacade.AssignmentInfo.ProcessorName = processorName;
+        }
+
         #endregion
 
         #region Automation

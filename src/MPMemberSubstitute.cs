@@ -23,7 +23,7 @@ using torneTec.InterfaceDefinitions.PlatformManagement.Assignment;
 using IPlatformAssignment = torneTec.InterfaceDefinitions.PlatformManagement.Assignment.IPlatformAssignment;
 using IPlatformAssignment2 = torneTec.InterfaceDefinitions.PlatformManagement.Assignment.IPlatformAssignment2;
 using Automation = torneTec.PlatformManagement.Automation;
-using torneTec.Common.Automation.STAInvoker;
+using static torneTec.Common.Automation.STAInvoker;
 
 namespace torneTec.MPExperimentAdapter
 {
@@ -37,6 +37,7 @@ namespace torneTec.MPExperimentAdapter
         private IPlatformObject assignedPlatform;
         internal MPMemberAssignmentFacade AssignmentFacade { get; set; }
         private Dictionary<PlatformProperty, object> platformProperties = new Dictionary<PlatformProperty, object>();
+        private torneTec.Common.Automation.STAInvoker m_STAInvoker = new torneTec.Common.Automation.STAInvoker();
 
 
         #region IPlatformAssignment Members

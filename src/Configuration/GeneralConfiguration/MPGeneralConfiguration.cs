@@ -6,7 +6,6 @@ using torneTec.InterfaceDefinitions.PlatformManagement.Assignment;
 using torneTec.PlatformManagement.Foundation.Utils;
 using torneTec.InterfaceDefinitions.PlatformManagement.MPPlatformInterfaces;
 using torneTec.PlatformAdapterObjects;
-using torneTec.MPExperimentAdapter.Resources;
 using torneTec.PlatformManagement.Automation;
 using torneTec.PlatformManagement.PlatformObjects;
 

@@ -5,23 +5,6 @@ using System.ComponentModel;
 
 namespace torneTec.MPExperimentAdapter.Configuration.MemberConfiguration
 {
-    public interface IDialogMemberIdentical
-    {
-        bool IsSerialNumberEditable { get; }
-        string SerialNumber { get; set; }
-        bool IsProcessorNameEditable { get; }
-        string ProcessorName { get; set; }
-    }
-
-    public interface IDialogMemberEqual
-    {
-        bool IsProcessorNameEditable { get; }
-        string ProcessorName { get; set; }
-        bool IsPortAddressEditable { get; }
-        string PortAddress { get; set; }
-    }
-
-
     /// <summary>
     /// Implements both dialog interfaces so the grid can show one item as either view, chosen by
     /// the list's assignment mode.

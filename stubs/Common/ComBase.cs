@@ -1,0 +1,44 @@
+// Stand-in for the host program's framework, written from the project's callers: torneTec.Common.ComBase.
+using System.Collections.Generic;
+
+namespace torneTec.Common.ComBase
+{
+    /// <summary>
+    /// A list of strings, such as the selectable texts of a property.
+    /// </summary>
+    public class Strings
+    {
+        private readonly List<string> m_Items = new List<string>();
+
+        /// <summary>
+        /// Creates an empty list.
+        /// </summary>
+        public Strings()
+        {
+        }
+
+        /// <summary>
+        /// Appends a string.
+        /// </summary>
+        public void Add(string item)
+        {
+            m_Items.Add(item);
+        }
+
+        /// <summary>
+        /// The number of strings.
+        /// </summary>
+        public int Count
+        {
+            get { return m_Items.Count; }
+        }
+
+        /// <summary>
+        /// The string at <paramref name="index"/>, in the order added.
+        /// </summary>
+        public string this[int index]
+        {
+            get { return m_Items[index]; }
+        }
+    }
+}
