@@ -87,6 +87,22 @@ namespace torneTec.PlatformAdapterObjects
         }
 
         /// <summary>
+        /// The experiment attributes of the extension.
+        /// </summary>
+        public ExtensionNGExperimentFacade ExperimentFacade
+        {
+            get { return experimentFacade; }
+        }
+
+        /// <summary>
+        /// The real-time application file of the loaded description.
+        /// </summary>
+        public string ApplicationPath
+        {
+            get { return applicationPath; }
+        }
+
+        /// <summary>
         /// The DAQ system that measurements run in, once a measurement was started.
         /// </summary>
         public DAQSystem MeasurementSystem
@@ -285,6 +301,11 @@ namespace torneTec.PlatformAdapterObjects
             PlatformBaseSubstitute member = (PlatformBaseSubstitute)Activator.CreateInstance(substituteType);
             member.Attach(this, FeatureManager, new BoardDevice());
             member.Name = name;
+            // A new member starts with the system's common assignment settings.
+            IAssignmentInfo info = ((IPlatformAssignment)member).AssignmentInfo;
+            info.Mode = AssignmentInfo.Mode;
+            info.ConnectionType = AssignmentInfo.ConnectionType;
+            info.NetClient = AssignmentInfo.NetClient;
             memberCollection.Add(member);
             return member;
         }
