@@ -641,6 +641,7 @@ namespace torneTec.MPExperimentAdapter
 
                     //search for corresponding member object in same configuration with matched registerinfo
                     children = ((IMPConfiguration)((IPlatformAssignment2)Parent).AssignedPlatform).Platforms;
+                    UpdateAssignmentInfo();
                     torneTec.PlatformManagement.Foundation.PlatformRegisterInfo regInfo = PlatformRegisterInfo.Create(((IPlatformAssignment)this).AssignmentInfo);
                     // The comparer applies the same mode as the saved info, so it compares either
                     // port address or serial number.
@@ -674,6 +675,7 @@ namespace torneTec.MPExperimentAdapter
 
         protected override bool SerializeSpecialItems(object stream)
         {
+            UpdateAssignmentInfo();
             return SerializeAssignmentInfo(stream);
         }
 
@@ -701,7 +703,7 @@ namespace torneTec.MPExperimentAdapter
                     ds.WriteData("PortAddress", assignmentInfo.PortAddress);
                     ds.WriteData("ProcessorName", assignmentInfo.ProcessorName == null ? "" : assignmentInfo.ProcessorName);
                     ds.WriteData("SerialNumber", assignmentInfo.SerialNumber == null ? "" : assignmentInfo.SerialNumber);
-                    ds.WriteData("TopologyCheck", assignmentInfo.TopologyCheck);
+                    ds.WriteData("TopologyCheck", assignmentInfo.TopologyCheck ? 1 : 0);
                     ds.CloseSection();
                     ret = true;
                 }
