@@ -804,13 +804,19 @@ namespace torneTec.MPExperimentAdapter
 
         private void SetProcessorName(object index, string processorName)
         {
-            // The same index check as GetProcessorName. The name is kept in the member's
-            // assignment info, where ProcessorName falls back to while no description names it.
+            // The same index check as GetProcessorName.
             if (memberCollection.Item(index) == null)
             {
                 throw new COMException(CommonResources.IDS_EXCEPT_PROP_ARGUMENT_OUT_OF_RANGE);
             }
             MPMemberSubstitute member = (MPMemberSubstitute)memberCollection.Item(index);
+            // ProcessorName reads the description's device info first and the assignment info
+            // without a description, so the name is written to both.
+            IVDVariableDescription vd = member.VariableDescription as IVDVariableDescription;
+            if (vd != null && vd.DeviceInfos != null && vd.DeviceInfos.Count > 0)
+            {
+                vd.DeviceInfos[0].ProcessorName = processorName;
+            }
             member.AssignmentFacade.AssignmentInfo.ProcessorName = processorName;
         }
 

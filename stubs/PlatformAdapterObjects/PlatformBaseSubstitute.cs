@@ -16,7 +16,6 @@ namespace torneTec.PlatformAdapterObjects
     {
         private readonly Dictionary<string, object> properties = new Dictionary<string, object>();
         private object variableDescription;
-        private object automationFacade;
         private ConnectionState connectionState = ConnectionState.Disconnected;
 
         /// <summary>
@@ -106,24 +105,10 @@ namespace torneTec.PlatformAdapterObjects
         }
 
         /// <summary>
-        /// The automation facade of this member, created from FacadeType on first use.
+        /// The automation facade of this member, created from FacadeType when the member joins
+        /// its extension.
         /// </summary>
-        public object AutomationFacade
-        {
-            get
-            {
-                if (automationFacade == null)
-                {
-                    automationFacade = Activator.CreateInstance(FacadeType);
-                    SubstituteAutomationFacade facade = automationFacade as SubstituteAutomationFacade;
-                    if (facade != null)
-                    {
-                        facade.AutomatedObject = this;
-                    }
-                }
-                return automationFacade;
-            }
-        }
+        public object AutomationFacade { get; private set; }
 
         /// <summary>
         /// The variable description of the processor this member stands for.
@@ -215,6 +200,12 @@ namespace torneTec.PlatformAdapterObjects
             Parent = parent;
             this.featureManager = featureManager;
             ComDevice = device;
+            AutomationFacade = Activator.CreateInstance(FacadeType);
+            SubstituteAutomationFacade facade = AutomationFacade as SubstituteAutomationFacade;
+            if (facade != null)
+            {
+                facade.AutomatedObject = this;
+            }
         }
 
         internal bool Serialize(object stream)
