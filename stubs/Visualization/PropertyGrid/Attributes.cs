@@ -53,19 +53,7 @@ namespace torneTec.Visualization.PropertyGrid
         public LocalizableDisplayNameAttribute(string key, string resourceClass, string assembly)
             : base(LocalizableText.Resolve(key, resourceClass))
         {
-            Key = key;
-            ResourceClass = resourceClass;
-            AssemblyName = assembly;
         }
-
-        /// <summary>The resource key.</summary>
-        public string Key { get; }
-
-        /// <summary>The full name of the resource class.</summary>
-        public string ResourceClass { get; }
-
-        /// <summary>The assembly name the caller gave.</summary>
-        public string AssemblyName { get; }
     }
 
     /// <summary>
@@ -80,19 +68,7 @@ namespace torneTec.Visualization.PropertyGrid
         public LocalizableDescriptionAttribute(string key, string resourceClass, string assembly)
             : base(LocalizableText.Resolve(key, resourceClass))
         {
-            Key = key;
-            ResourceClass = resourceClass;
-            AssemblyName = assembly;
         }
-
-        /// <summary>The resource key.</summary>
-        public string Key { get; }
-
-        /// <summary>The full name of the resource class.</summary>
-        public string ResourceClass { get; }
-
-        /// <summary>The assembly name the caller gave.</summary>
-        public string AssemblyName { get; }
     }
 
     /// <summary>
@@ -115,20 +91,8 @@ namespace torneTec.Visualization.PropertyGrid
         public LocalizableCategoryAttribute(string key, string resourceClass, string assembly, int order)
             : base(LocalizableText.Resolve(key, resourceClass))
         {
-            Key = key;
-            ResourceClass = resourceClass;
-            AssemblyName = assembly;
             Order = order;
         }
-
-        /// <summary>The resource key.</summary>
-        public string Key { get; }
-
-        /// <summary>The full name of the resource class.</summary>
-        public string ResourceClass { get; }
-
-        /// <summary>The assembly name the caller gave.</summary>
-        public string AssemblyName { get; }
 
         /// <summary>The order of the category.</summary>
         public int Order { get; }
