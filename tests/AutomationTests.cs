@@ -100,22 +100,29 @@ namespace torneTec.MPExperimentAdapter.Tests
         }
 
         /// <summary>
-        /// A WinForms UI thread's context that counts the calls sent to it.
+        /// A WinForms UI thread's context that counts the calls sent to it. It marshals through a
+        /// control of its own thread: under Mono, WindowsFormsSynchronizationContext goes to the
+        /// thread that made the process's first control, which may be another test's.
         /// </summary>
         private class CountingContext : SynchronizationContext
         {
-            private readonly WindowsFormsSynchronizationContext ui = new WindowsFormsSynchronizationContext();
+            private readonly Control ui = new Control();
             public int Sent;
+
+            public CountingContext()
+            {
+                ui.CreateControl();
+            }
 
             public override void Send(SendOrPostCallback d, object state)
             {
                 Interlocked.Increment(ref Sent);
-                ui.Send(d, state);
+                ui.Invoke(d, state);
             }
 
             public override void Post(SendOrPostCallback d, object state)
             {
-                ui.Post(d, state);
+                ui.BeginInvoke(d, state);
             }
         }
 
@@ -132,7 +139,9 @@ namespace torneTec.MPExperimentAdapter.Tests
                 SynchronizationContext.SetSynchronizationContext(context);
                 adapter = AssignedAdapter(system);
                 ready.Set();
-                Application.Run();
+                // Mono ends the loop on ExitThread through the main form, when another thread
+                // made the process's first control.
+                Application.Run(new ApplicationContext(new Form()));
             });
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();

@@ -30,6 +30,31 @@ namespace torneTec.MPExperimentAdapter.Configuration.MemberConfiguration
 
             control.GridObject = container;
             container.Members.ListChanged += this.Members_ListChanged;
+            control.AddButtonClicked += this.control_AddButtonClicked;
+            control.RemoveButtonClicked += this.control_RemoveButtonClicked;
+        }
+
+        /// <summary>
+        /// Adds a member with a generated processor name and the next free port address, unless a
+        /// variable description is present: then its re-assignment info gives the members.
+        /// </summary>
+        void control_AddButtonClicked(object sender, EventArgs e)
+        {
+            if (!Coordinator.VarDescPresent)
+            {
+                container.Members.Add(new MPMemberItems(container.Members));
+            }
+        }
+
+        /// <summary>
+        /// Removes the members selected in the grid, when removing is allowed.
+        /// </summary>
+        void control_RemoveButtonClicked(object sender, EventArgs e)
+        {
+            if (RemoveAllowed)
+            {
+                container.Members.RemoveSelected();
+            }
         }
 
         void Members_ListChanged(object sender, EventArgs e)

@@ -35,6 +35,8 @@ namespace torneTec.MPExperimentAdapter.Configuration.MemberConfiguration
         private void InitializeComponent()
         {
             this.Grid = new global::torneTec.Visualization.PropertyGrid.XGrid();
+            this.addButton = new System.Windows.Forms.Button();
+            this.removeButton = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
             // Grid
@@ -62,10 +64,34 @@ namespace torneTec.MPExperimentAdapter.Configuration.MemberConfiguration
             this.Grid.ViewMode = global::torneTec.Visualization.PropertyGrid.ViewMode.Integrated;
             this.Grid.ViewSerial = false;
             // 
+            // addButton
+            // 
+            this.addButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.addButton.Location = new System.Drawing.Point(246, 226);
+            this.addButton.Name = "addButton";
+            this.addButton.Size = new System.Drawing.Size(75, 23);
+            this.addButton.TabIndex = 1;
+            this.addButton.Text = "Add";
+            this.addButton.UseVisualStyleBackColor = true;
+            this.addButton.Click += new System.EventHandler(this.addButton_Click);
+            // 
+            // removeButton
+            // 
+            this.removeButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.removeButton.Location = new System.Drawing.Point(327, 226);
+            this.removeButton.Name = "removeButton";
+            this.removeButton.Size = new System.Drawing.Size(75, 23);
+            this.removeButton.TabIndex = 2;
+            this.removeButton.Text = "Remove";
+            this.removeButton.UseVisualStyleBackColor = true;
+            this.removeButton.Click += new System.EventHandler(this.removeButton_Click);
+            // 
             // MemberConfigurationControl
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Controls.Add(this.removeButton);
+            this.Controls.Add(this.addButton);
             this.Controls.Add(this.Grid);
             this.Name = "MemberConfigurationControl";
             this.Size = new System.Drawing.Size(405, 256);
@@ -75,5 +101,7 @@ namespace torneTec.MPExperimentAdapter.Configuration.MemberConfiguration
         #endregion
 
         public torneTec.Visualization.PropertyGrid.XGrid Grid;
+        private System.Windows.Forms.Button addButton;
+        private System.Windows.Forms.Button removeButton;
     }
 }
