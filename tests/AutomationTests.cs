@@ -1,9 +1,12 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
+using torneTec.Common.InterfaceDefinitions.DeviceInterfacesEnums;
 using torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib;
+using torneTec.Common.Serialization;
 using torneTec.DAQServices;
 using torneTec.Host;
 using torneTec.InterfaceDefinitions.PlatformManagement.ClibAccess;
@@ -235,6 +238,35 @@ namespace torneTec.MPExperimentAdapter.Tests
             Assert.Equal(0x310, second.PortAddress);
             Assert.Equal(1235, second.SerialNumber);
             Assert.Equal(3, second.ServiceId);
+        }
+
+        [Fact]
+        public void ADriverFailureFailsAnAutomationCallAndIsReportedOtherwise()
+        {
+            DSSerializeStore experiment = new DSSerializeStore();
+            experiment.NewSection("Member");
+            experiment.WriteData("DeviceType", (int)DeviceTypes.DS1006);
+            experiment.WriteData("Name", "CPU9");
+            experiment.CloseSection();
+            RegisteredSystem system = Samples.System("CPU1");
+            MPExperimentAdapter adapter = Samples.Adapter(system);
+            adapter.Deserialize(experiment);
+            adapter.SetAssignedPlatform(system);
+            adapter.Connect();
+
+            Assert.Throws<COMException>(() => ((IPmMultiProcessorPlatform)adapter).StartMeasurement());
+            TextWriter output = Console.Error;
+            StringWriter messages = new StringWriter();
+            Console.SetError(messages);
+            try
+            {
+                adapter.StartMeasurement();
+            }
+            finally
+            {
+                Console.SetError(output);
+            }
+            Assert.Contains("code 1", messages.ToString());
         }
 
         [Fact]

@@ -132,17 +132,26 @@ namespace torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib
         /// </summary>
         public int DetectDevice(ref object retValue, ref object messageInfo, ref object exceptionInfo, ref object portList)
         {
-            retValue = !string.IsNullOrEmpty(GetProperty("RegisterBoardName") as string)
-                || NumberOf("RegisterPortAddress") != 0
-                || NumberOf("RegisterSerialNumber") != 0;
+            retValue = Detected();
             return 0;
         }
 
-        /// <inheritdoc/>
+        /// <summary>
+        /// Connects to the detected board; returns 1 when the register properties name none.
+        /// </summary>
         public int ConnectDevice()
         {
+            if (!Detected())
+                return 1;
             Connected = true;
             return 0;
+        }
+
+        private bool Detected()
+        {
+            return !string.IsNullOrEmpty(GetProperty("RegisterBoardName") as string)
+                || NumberOf("RegisterPortAddress") != 0
+                || NumberOf("RegisterSerialNumber") != 0;
         }
 
         /// <inheritdoc/>
