@@ -69,12 +69,6 @@ namespace torneTec.DAQServices
     {
         private readonly List<DAQMember> m_Members = new List<DAQMember>();
 
-        /// <summary>Creates a system for the multiprocessor service.</summary>
-        public DAQSystem()
-            : this(ServiceType.RMP)
-        {
-        }
-
         /// <summary>Creates a system for <paramref name="serviceType"/>.</summary>
         public DAQSystem(ServiceType serviceType)
         {

@@ -24,21 +24,5 @@ namespace torneTec.Common.ComBase
         {
             m_Items.Add(item);
         }
-
-        /// <summary>
-        /// The number of strings.
-        /// </summary>
-        public int Count
-        {
-            get { return m_Items.Count; }
-        }
-
-        /// <summary>
-        /// The string at <paramref name="index"/>, in the order added.
-        /// </summary>
-        public string this[int index]
-        {
-            get { return m_Items[index]; }
-        }
     }
 }

@@ -81,33 +81,9 @@ namespace torneTec.Common.HelpAccess
 namespace torneTec.Common.UndoService
 {
     /// <summary>
-    /// A stack of undo actions, such as restoring a property's previous value.
+    /// The undo stack of the host's editors; the project's grids are handed none.
     /// </summary>
     public class UndoStack
     {
-        private readonly Stack<Action> m_Actions = new Stack<Action>();
-
-        /// <summary>The number of actions that can be undone.</summary>
-        public int Count
-        {
-            get { return m_Actions.Count; }
-        }
-
-        /// <summary>Adds an action that undoes the latest change.</summary>
-        public void Push(Action undo)
-        {
-            if (undo == null)
-                throw new ArgumentNullException(nameof(undo));
-            m_Actions.Push(undo);
-        }
-
-        /// <summary>Runs and removes the latest action; false when there is none.</summary>
-        public bool Undo()
-        {
-            if (m_Actions.Count == 0)
-                return false;
-            m_Actions.Pop()();
-            return true;
-        }
     }
 }

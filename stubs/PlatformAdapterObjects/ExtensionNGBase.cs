@@ -436,7 +436,7 @@ namespace torneTec.PlatformAdapterObjects
             {
                 throw new COMException(CommonResources.IDS_EXCEPT_METHOD_NOT_AVAILABLE_DEVICE_DISCONNECTED);
             }
-            daqSystem = new DAQSystem();
+            daqSystem = new DAQSystem(measurementServiceType);
             PrepareMemberDevices();
             MeasurementState = MeasurementState.Running;
         }
