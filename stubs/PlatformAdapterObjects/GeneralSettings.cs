@@ -6,13 +6,14 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using torneTec.Common.Serialization;
 using torneTec.PlatformManagement.Automation;
+using torneTec.Visualization.PropertyGrid;
 
 namespace torneTec.PlatformAdapterObjects
 {
     /// <summary>
     /// The general settings of an extension.
     /// </summary>
-    public abstract class GeneralSettings : INotifyPropertyChanged
+    public abstract class GeneralSettings : INotifyPropertyChanged, IRestrictEnumeration
     {
         private const string DS_SERIALIZE_VALUES_ONLINE_CALIBRATION = "StartOnlineCalibrationBehavior";
 
