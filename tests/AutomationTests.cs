@@ -22,9 +22,7 @@ namespace torneTec.MPExperimentAdapter.Tests
     {
         private static MPExperimentAdapter AssignedAdapter(RegisteredSystem system)
         {
-            MPExperimentAdapter adapter = Samples.Adapter(system);
-            adapter.SetAssignedPlatform(system);
-            adapter.VariableDescription = Samples.Application("DS1006", 0, "CPU1", "CPU2");
+            MPExperimentAdapter adapter = Samples.AssignedAdapter(system, "CPU1", "CPU2");
             return adapter;
         }
 
@@ -140,7 +138,7 @@ namespace torneTec.MPExperimentAdapter.Tests
             {
                 context = new CountingContext();
                 SynchronizationContext.SetSynchronizationContext(context);
-                adapter = AssignedAdapter(system);
+                adapter = Samples.AssignedAdapter(system, "CPU1", "CPU2");
                 ready.Set();
                 // Mono ends the loop on ExitThread through the main form, when another thread
                 // made the process's first control.
@@ -204,7 +202,7 @@ namespace torneTec.MPExperimentAdapter.Tests
         public void MemberAutomationAnswersFromTheMembersBoard()
         {
             RegisteredSystem system = Samples.System("CPU1", "CPU2");
-            MPExperimentAdapter adapter = AssignedAdapter(system);
+            MPExperimentAdapter adapter = Samples.AssignedAdapter(system, "CPU1", "CPU2");
             MPMemberSubstitute member = Samples.Members(adapter)[1];
             IPmMPMemberSubstitute automation = (IPmMPMemberSubstitute)member.AutomationFacade;
 
@@ -224,7 +222,7 @@ namespace torneTec.MPExperimentAdapter.Tests
         public void StartingAMeasurementInitialisesTheActiveMembersInTheDaqSystem()
         {
             RegisteredSystem system = Samples.System("CPU1", "CPU2");
-            MPExperimentAdapter adapter = AssignedAdapter(system);
+            MPExperimentAdapter adapter = Samples.AssignedAdapter(system, "CPU1", "CPU2");
             adapter.Connect();
             adapter.StartMeasurement();
 
@@ -273,7 +271,7 @@ namespace torneTec.MPExperimentAdapter.Tests
         public void WhileUnassignedConnectionManagementDisconnectsTheMembersDevices()
         {
             RegisteredSystem system = Samples.System("CPU1", "CPU2");
-            MPExperimentAdapter adapter = AssignedAdapter(system);
+            MPExperimentAdapter adapter = Samples.AssignedAdapter(system, "CPU1", "CPU2");
             Assert.All(Samples.Members(adapter), m => Assert.True(((BoardDevice)m.ComDevice).Connected));
             adapter.SetAssignedPlatform(null);
             Assert.All(Samples.Members(adapter), m => Assert.False(((BoardDevice)m.ComDevice).Connected));

@@ -13,11 +13,6 @@ namespace torneTec.MPExperimentAdapter.Tests
     /// </summary>
     public class LoadAndAssignTests
     {
-        private static IAssignmentInfo Info(MPMemberSubstitute member)
-        {
-            return ((IPlatformAssignment2)member).AssignmentInfo;
-        }
-
         private static RegisteredBoard BoardOf(MPMemberSubstitute member)
         {
             return (RegisteredBoard)((IPlatformAssignment2)member).AssignedPlatform;
@@ -62,16 +57,14 @@ namespace torneTec.MPExperimentAdapter.Tests
             MPExperimentAdapter adapter = new MPExperimentAdapter();
             adapter.AssignmentInfo.Mode = AssignmentMode.Ethernet;
             adapter.VariableDescription = Samples.Application("DS1006", 0, "CPU1", "CPU2");
-            Assert.Equal(new[] { 0x300, 0x310 }, Samples.Members(adapter).Select(m => Info(m).PortAddress));
+            Assert.Equal(new[] { 0x300, 0x310 }, Samples.Members(adapter).Select(m => Samples.Info(m).PortAddress));
         }
 
         [Fact]
         public void MembersTakeTheirBoardsByProcessorNameThenTheFreeOnes()
         {
             RegisteredSystem system = Samples.System("", "CPU1");
-            MPExperimentAdapter adapter = Samples.Adapter(system);
-            adapter.SetAssignedPlatform(system);
-            adapter.VariableDescription = Samples.Application("DS1006", 0, "CPU1", "CPU2");
+            MPExperimentAdapter adapter = Samples.AssignedAdapter(system, "CPU1", "CPU2");
 
             MPMemberSubstitute[] members = Samples.Members(adapter);
             Assert.Same(system.Boards[1], BoardOf(members[0]));
@@ -93,9 +86,7 @@ namespace torneTec.MPExperimentAdapter.Tests
         {
             RegisteredSystem system = Samples.System("CPU1", "");
             system.Boards[0].AssociatedExtension = "another system";
-            MPExperimentAdapter adapter = Samples.Adapter(system);
-            adapter.SetAssignedPlatform(system);
-            adapter.VariableDescription = Samples.Application("DS1006", 0, "CPU1");
+            MPExperimentAdapter adapter = Samples.AssignedAdapter(system, "CPU1");
 
             Assert.Same(system.Boards[1], BoardOf(Samples.Members(adapter)[0]));
             Assert.Equal("CPU1", system.Boards[1].ProcessorName);
@@ -106,9 +97,7 @@ namespace torneTec.MPExperimentAdapter.Tests
         public void MoreMembersThanBoardsDissolveTheAssignment()
         {
             RegisteredSystem system = Samples.System("CPU1");
-            MPExperimentAdapter adapter = Samples.Adapter(system);
-            adapter.SetAssignedPlatform(system);
-            adapter.VariableDescription = Samples.Application("DS1006", 0, "CPU1", "CPU2");
+            MPExperimentAdapter adapter = Samples.AssignedAdapter(system, "CPU1", "CPU2");
 
             Assert.Null(adapter.AssignedPlatform);
             Assert.All(Samples.Members(adapter), m => Assert.Null(BoardOf(m)));
@@ -119,9 +108,7 @@ namespace torneTec.MPExperimentAdapter.Tests
         public void AssigningNullDissolvesTheAssignmentAndFreesTheBoards()
         {
             RegisteredSystem system = Samples.System("CPU1", "CPU2");
-            MPExperimentAdapter adapter = Samples.Adapter(system);
-            adapter.SetAssignedPlatform(system);
-            adapter.VariableDescription = Samples.Application("DS1006", 0, "CPU1", "CPU2");
+            MPExperimentAdapter adapter = Samples.AssignedAdapter(system, "CPU1", "CPU2");
 
             adapter.SetAssignedPlatform(null);
             Assert.All(Samples.Members(adapter), m => Assert.Null(BoardOf(m)));
@@ -155,9 +142,9 @@ namespace torneTec.MPExperimentAdapter.Tests
             first.ModeInternal = AssignmentMode.SerialNumber;
             first.IPAddressInternal = "127.0.0.2";
 
-            Assert.Equal(InterfaceConnectionType.Net, Info(members[1]).ConnectionType);
-            Assert.Equal(AssignmentMode.SerialNumber, Info(members[1]).Mode);
-            Assert.Equal("127.0.0.2", Info(members[1]).NetClient);
+            Assert.Equal(InterfaceConnectionType.Net, Samples.Info(members[1]).ConnectionType);
+            Assert.Equal(AssignmentMode.SerialNumber, Samples.Info(members[1]).Mode);
+            Assert.Equal("127.0.0.2", Samples.Info(members[1]).NetClient);
             Assert.Equal(InterfaceConnectionType.Net, adapter.AssignmentInfo.ConnectionType);
             Assert.Equal("127.0.0.2", adapter.AssignmentInfo.NetClient);
         }

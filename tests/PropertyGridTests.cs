@@ -104,9 +104,7 @@ namespace torneTec.MPExperimentAdapter.Tests
         public void BoardFactsComeFromTheAssignedBoardOnly()
         {
             RegisteredSystem system = Samples.System("CPU1");
-            MPExperimentAdapter adapter = Samples.Adapter(system);
-            adapter.SetAssignedPlatform(system);
-            adapter.VariableDescription = Samples.Application("DS1006", 0, "CPU1");
+            MPExperimentAdapter adapter = Samples.AssignedAdapter(system, "CPU1");
             IPlatformInformation member = Samples.Members(adapter)[0];
             Assert.Equal(DeviceMembershipValue.Unknown, member.GetPlatformInformation(PlatformInformation.POMModuleShortName));
             Assert.True(member.HasPlatformInformation(PlatformInformation.POMModuleShortName));
@@ -123,9 +121,7 @@ namespace torneTec.MPExperimentAdapter.Tests
         public void PlatformPropertiesAreKeptPerMember()
         {
             RegisteredSystem system = Samples.System("CPU1");
-            MPExperimentAdapter adapter = Samples.Adapter(system);
-            adapter.SetAssignedPlatform(system);
-            adapter.VariableDescription = Samples.Application("DS1006", 0, "CPU1");
+            MPExperimentAdapter adapter = Samples.AssignedAdapter(system, "CPU1");
             IPlatformProperties member = Samples.Members(adapter)[0];
             object value;
 
@@ -150,9 +146,7 @@ namespace torneTec.MPExperimentAdapter.Tests
         public void APropertyGridShowsTheSystem()
         {
             RegisteredSystem system = Samples.System("CPU1", "CPU2");
-            MPExperimentAdapter adapter = Samples.Adapter(system);
-            adapter.SetAssignedPlatform(system);
-            adapter.VariableDescription = Samples.Application("DS1006", 0, "CPU1", "CPU2");
+            MPExperimentAdapter adapter = Samples.AssignedAdapter(system, "CPU1", "CPU2");
             Exception failure = null;
             int rows = 0;
             Thread ui = new Thread(() =>

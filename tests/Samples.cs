@@ -1,5 +1,6 @@
 using System.Linq;
 using torneTec.Host;
+using torneTec.InterfaceDefinitions.PlatformManagement.Assignment;
 using torneTec.PlatformManagement.Automation;
 
 namespace torneTec.MPExperimentAdapter.Tests
@@ -43,6 +44,23 @@ namespace torneTec.MPExperimentAdapter.Tests
             FeatureManager featureManager = new FeatureManager();
             featureManager.AddSystem(system);
             return new MPExperimentAdapter { FeatureManager = featureManager };
+        }
+
+        /// <summary>
+        /// A system assigned to <paramref name="system"/> that then loads a DS1006 application of
+        /// the given processors.
+        /// </summary>
+        public static MPExperimentAdapter AssignedAdapter(RegisteredSystem system, params string[] processors)
+        {
+            MPExperimentAdapter adapter = Adapter(system);
+            adapter.SetAssignedPlatform(system);
+            adapter.VariableDescription = Application("DS1006", 0, processors);
+            return adapter;
+        }
+
+        public static IAssignmentInfo Info(MPMemberSubstitute member)
+        {
+            return ((IPlatformAssignment2)member).AssignmentInfo;
         }
 
         public static MPMemberSubstitute[] Members(MPExperimentAdapter adapter)

@@ -13,11 +13,6 @@ namespace torneTec.MPExperimentAdapter.Tests
     /// </summary>
     public class SaveAndLoadTests
     {
-        private static IAssignmentInfo Info(MPMemberSubstitute member)
-        {
-            return ((IPlatformAssignment2)member).AssignmentInfo;
-        }
-
         private static MPExperimentAdapter SaveAndLoad(MPExperimentAdapter saved)
         {
             string path = Path.GetTempFileName();
@@ -42,7 +37,7 @@ namespace torneTec.MPExperimentAdapter.Tests
             MPExperimentAdapter saved = new MPExperimentAdapter();
             saved.VariableDescription = Samples.Application("DS1006", 0, "CPU1", "CPU2");
             MPMemberSubstitute[] members = Samples.Members(saved);
-            IAssignmentInfo first = Info(members[0]);
+            IAssignmentInfo first = Samples.Info(members[0]);
             first.Mode = AssignmentMode.PortAddress;
             first.PortAddress = 0x310;
             first.ConnectionType = InterfaceConnectionType.Net;
@@ -51,7 +46,7 @@ namespace torneTec.MPExperimentAdapter.Tests
             first.AliasName = "left\nright";
             first.MACAddress = "00-11-22-33-44-55";
             first.TopologyCheck = true;
-            IAssignmentInfo second = Info(members[1]);
+            IAssignmentInfo second = Samples.Info(members[1]);
             second.Mode = AssignmentMode.SerialNumber;
             second.SerialNumber = "1234";
             second.NetClient = null;
@@ -61,7 +56,7 @@ namespace torneTec.MPExperimentAdapter.Tests
             MPMemberSubstitute[] back = Samples.Members(loaded);
             Assert.All(back, m => Assert.IsType<DS1006MemberSubstitute>(m));
             Assert.Equal(new[] { "CPU1", "CPU2" }, back.Select(m => m.Name));
-            IAssignmentInfo firstBack = Info(back[0]);
+            IAssignmentInfo firstBack = Samples.Info(back[0]);
             Assert.Equal(AssignmentMode.PortAddress, firstBack.Mode);
             Assert.Equal(0x310, firstBack.PortAddress);
             Assert.Equal(InterfaceConnectionType.Net, firstBack.ConnectionType);
@@ -72,7 +67,7 @@ namespace torneTec.MPExperimentAdapter.Tests
             Assert.Equal(PlatformType.DS1006, firstBack.PlatformType);
             Assert.Equal("CPU1", firstBack.ProcessorName);
             Assert.True(firstBack.TopologyCheck);
-            IAssignmentInfo secondBack = Info(back[1]);
+            IAssignmentInfo secondBack = Samples.Info(back[1]);
             Assert.Equal(AssignmentMode.SerialNumber, secondBack.Mode);
             Assert.Equal("1234", secondBack.SerialNumber);
             Assert.Equal("", secondBack.NetClient);
@@ -99,7 +94,7 @@ namespace torneTec.MPExperimentAdapter.Tests
             loaded.Deserialize(store);
 
             MPMemberSubstitute member = Assert.IsType<DS1005MemberSubstitute>(Assert.Single(Samples.Members(loaded)));
-            IAssignmentInfo info = Info(member);
+            IAssignmentInfo info = Samples.Info(member);
             Assert.Equal("localhost", info.NetClient);
             Assert.Equal(AssignmentMode.SerialNumber, info.Mode);
             Assert.Equal(0x300, info.PortAddress);
@@ -118,7 +113,7 @@ namespace torneTec.MPExperimentAdapter.Tests
 
             MPExperimentAdapter loaded = new MPExperimentAdapter();
             Assert.False(loaded.Deserialize(store));
-            IAssignmentInfo info = Info(Assert.Single(Samples.Members(loaded)));
+            IAssignmentInfo info = Samples.Info(Assert.Single(Samples.Members(loaded)));
             Assert.Equal(0, info.PortAddress);
             Assert.Null(info.BoardName);
         }
