@@ -10,7 +10,7 @@ namespace torneTec.PlatformAdapterObjects
     /// </summary>
     public class ExtensionNGExperimentFacade
     {
-        private readonly Dictionary<string, object> properties = new Dictionary<string, object>();
+        private readonly PropertyTable properties = new PropertyTable();
         private readonly Dictionary<string, Strings> visualisations = new Dictionary<string, Strings>();
 
         public ExtensionNGExperimentFacade(ExtensionNGBase owner)
@@ -41,10 +41,7 @@ namespace torneTec.PlatformAdapterObjects
         /// </summary>
         public void AddProperty(string name, object value)
         {
-            if (!properties.ContainsKey(name))
-            {
-                properties[name] = value;
-            }
+            properties.AddIfMissing(name, value);
         }
 
         public void SetProperty(string name, object value)
@@ -57,8 +54,7 @@ namespace torneTec.PlatformAdapterObjects
         /// </summary>
         public object GetProperty(string name)
         {
-            object value;
-            return properties.TryGetValue(name, out value) ? value : null;
+            return properties.Get(name);
         }
 
         /// <summary>
@@ -67,6 +63,26 @@ namespace torneTec.PlatformAdapterObjects
         public void SetPropertyVisualisation(string name, int mode, Strings texts)
         {
             visualisations[name] = texts;
+        }
+    }
+
+    /// <summary>
+    /// Named attributes, where adding keeps an existing value and setting replaces it.
+    /// </summary>
+    internal class PropertyTable : Dictionary<string, object>
+    {
+        public void AddIfMissing(string name, object value)
+        {
+            if (!ContainsKey(name))
+            {
+                this[name] = value;
+            }
+        }
+
+        public object Get(string name)
+        {
+            object value;
+            return TryGetValue(name, out value) ? value : null;
         }
     }
 }

@@ -14,7 +14,7 @@ namespace torneTec.PlatformAdapterObjects
     /// </summary>
     public abstract class PlatformBaseSubstitute : IPlatformObject, IPmSubstitutePlatform
     {
-        private readonly Dictionary<string, object> properties = new Dictionary<string, object>();
+        private readonly PropertyTable properties = new PropertyTable();
         private object variableDescription;
         private ConnectionState connectionState = ConnectionState.Disconnected;
 
@@ -162,10 +162,7 @@ namespace torneTec.PlatformAdapterObjects
         /// </summary>
         public void AddProperty(string name, object value)
         {
-            if (!properties.ContainsKey(name))
-            {
-                properties[name] = value;
-            }
+            properties.AddIfMissing(name, value);
         }
 
         public void SetProperty(string name, object value)
@@ -178,8 +175,7 @@ namespace torneTec.PlatformAdapterObjects
         /// </summary>
         public object GetProperty(string name)
         {
-            object value;
-            return properties.TryGetValue(name, out value) ? value : null;
+            return properties.Get(name);
         }
 
         /// <summary>
