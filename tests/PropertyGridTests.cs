@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using torneTec.Common.InterfaceDefinitions.DeviceInterfacesEnums;
@@ -140,6 +141,30 @@ namespace torneTec.MPExperimentAdapter.Tests
 
             Assert.True(member.RemoveProperty(PlatformProperty.DeviceInterface));
             Assert.False(member.RemoveProperty(PlatformProperty.DeviceInterface));
+        }
+
+        [Fact]
+        public void AMembersAssignmentRowsInTheGridEditEveryMember()
+        {
+            RegisteredSystem system = Samples.System("CPU1", "CPU2");
+            MPExperimentAdapter adapter = Samples.AssignedAdapter(system, "CPU1", "CPU2");
+            MPMemberSubstitute[] members = Samples.Members(adapter);
+            using (XGrid grid = new XGrid())
+            {
+                grid.SetSelectedObject(members[0], null);
+                PropertyDescriptorCollection rows = grid.GetShownProperties();
+                Assert.Null(rows["ComDevice"]);
+                PropertyDescriptorCollection settings = rows["AssignmentInternal"].GetChildProperties(null, new Attribute[] { BrowsableAttribute.Yes });
+                Assert.Equal(new[] { "Assignment Mode", "Port Address", "Serial Number", "Connection Type", "Net Client" },
+                    settings.Cast<PropertyDescriptor>().Select(p => p.DisplayName));
+                Assert.True(settings["ConnectionTypeInternal"].IsReadOnly);
+
+                adapter.SetAssignedPlatform(null);
+                Assert.False(settings["ConnectionTypeInternal"].IsReadOnly);
+                settings["ConnectionTypeInternal"].SetValue(null, InterfaceConnectionType.Serial);
+            }
+            Assert.All(members, member => Assert.Equal(InterfaceConnectionType.Serial, member.Assignment.ConnectionType));
+            Assert.Equal(InterfaceConnectionType.Serial, adapter.AssignmentInfo.ConnectionType);
         }
 
         [Fact]

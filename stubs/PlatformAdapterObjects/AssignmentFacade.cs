@@ -1,5 +1,6 @@
 // Stand-in for the host program's framework, written from the project's callers:
 // torneTec.PlatformAdapterObjects.
+using System.ComponentModel;
 using torneTec.InterfaceDefinitions.PlatformManagement;
 using torneTec.InterfaceDefinitions.PlatformManagement.Assignment;
 using torneTec.PlatformManagement.Automation;
@@ -24,17 +25,20 @@ namespace torneTec.PlatformAdapterObjects
             owner = parent;
         }
 
+        [Browsable(false)]
         public IAssignmentInfo AssignmentInfo
         {
             get { return assignmentInfo; }
             set { assignmentInfo = (T)value; }
         }
 
+        [Browsable(false)]
         public IPlatformObject AssignedPlatform
         {
             get { return owner.AssignedPlatform; }
         }
 
+        [Browsable(false)]
         public bool AssignmentNG
         {
             get { return true; }

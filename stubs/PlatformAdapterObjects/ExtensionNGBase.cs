@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Runtime.InteropServices;
 using torneTec.Common.Automation;
@@ -59,18 +60,22 @@ namespace torneTec.PlatformAdapterObjects
         /// <summary>
         /// The name of the extension in the experiment.
         /// </summary>
+        [Browsable(false)]
         public string Name { get; set; }
 
+        [Browsable(false)]
         public string DisplayName
         {
             get { return Name; }
         }
 
+        [Browsable(false)]
         public string UniqueName
         {
             get { return Name; }
         }
 
+        [Browsable(false)]
         public string PoName
         {
             get { return Name; }
@@ -79,8 +84,10 @@ namespace torneTec.PlatformAdapterObjects
         /// <summary>
         /// The host's feature manager, which serves the registered hardware.
         /// </summary>
+        [Browsable(false)]
         public IFeatureManager FeatureManager { get; set; }
 
+        [Browsable(false)]
         public GeneralSettings GeneralSettings
         {
             get { return generalSettings; }
@@ -89,6 +96,7 @@ namespace torneTec.PlatformAdapterObjects
         /// <summary>
         /// The experiment attributes of the extension.
         /// </summary>
+        [Browsable(false)]
         public ExtensionNGExperimentFacade ExperimentFacade
         {
             get { return experimentFacade; }
@@ -97,6 +105,7 @@ namespace torneTec.PlatformAdapterObjects
         /// <summary>
         /// The real-time application file of the loaded description.
         /// </summary>
+        [Browsable(false)]
         public string ApplicationPath
         {
             get { return applicationPath; }
@@ -105,6 +114,7 @@ namespace torneTec.PlatformAdapterObjects
         /// <summary>
         /// The DAQ system that measurements run in, once a measurement was started.
         /// </summary>
+        [Browsable(false)]
         public DAQSystem MeasurementSystem
         {
             get { return daqSystem; }
@@ -113,6 +123,7 @@ namespace torneTec.PlatformAdapterObjects
         /// <summary>
         /// The assignment of the system, created from assignmentFacadeType on first use.
         /// </summary>
+        [Browsable(false)]
         public IPlatformAssignment2 AssignmentFacade
         {
             get
@@ -128,6 +139,7 @@ namespace torneTec.PlatformAdapterObjects
             }
         }
 
+        [Browsable(false)]
         public AssignmentInfo AssignmentInfo
         {
             get { return (AssignmentInfo)AssignmentFacade.AssignmentInfo; }
@@ -140,32 +152,40 @@ namespace torneTec.PlatformAdapterObjects
             set { AssignmentInfo = (AssignmentInfo)value; }
         }
 
+        [Browsable(false)]
         public IPlatformObject AssignedPlatform { get; private set; }
 
         /// <summary>
         /// The automation facade of the assigned platform.
         /// </summary>
+        [Browsable(false)]
         public object AssignedAutomationFacade { get; private set; }
 
+        [Browsable(false)]
         public bool AssignmentNG
         {
             get { return true; }
         }
 
+        [Browsable(false)]
         public bool IsAssignable
         {
             get { return ConnectionState == ConnectionState.Disconnected; }
         }
 
+        [Browsable(false)]
         public ConnectionState ConnectionState { get; private set; }
 
+        [Browsable(false)]
         public MeasurementState MeasurementState { get; private set; }
 
+        [Browsable(false)]
         public PlatformCalibrationState CalibrationState { get; private set; }
 
         /// <summary>
         /// Online calibration is proposed while connected, unless the general settings say none.
         /// </summary>
+        [Browsable(false)]
         public PlatformProposedCalibrationState ProposedCalibrationState
         {
             get
@@ -178,18 +198,22 @@ namespace torneTec.PlatformAdapterObjects
         /// <summary>
         /// What can be done now: connect while disconnected, disconnect while connected.
         /// </summary>
+        [Browsable(false)]
         public Capabilities Capabilities
         {
             get { return ConnectionState == ConnectionState.Disconnected ? Capabilities.Connect : Capabilities.Disconnect; }
         }
 
+        [Browsable(false)]
         public PlatformType Type
         {
             get { return ProvidedPlatformType; }
         }
 
+        [Browsable(false)]
         public abstract PlatformType ProvidedPlatformType { get; }
 
+        [Browsable(false)]
         public object ActiveVariableDescription
         {
             get { return variableDescription; }
@@ -198,6 +222,7 @@ namespace torneTec.PlatformAdapterObjects
         /// <summary>
         /// The descriptions of the loaded group, or null.
         /// </summary>
+        [Browsable(false)]
         public object VariableDescriptions
         {
             get
@@ -207,6 +232,7 @@ namespace torneTec.PlatformAdapterObjects
             }
         }
 
+        [Browsable(false)]
         public virtual string ActiveVariableDescriptionInternal
         {
             get
@@ -220,6 +246,7 @@ namespace torneTec.PlatformAdapterObjects
         /// The application's variable description group; one member is made per description that
         /// this extension accepts. Null unloads the members.
         /// </summary>
+        [Browsable(false)]
         public virtual object VariableDescription
         {
             get { return variableDescription; }

@@ -2,6 +2,7 @@
 // torneTec.PlatformAdapterObjects.
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using torneTec.Common.InterfaceDefinitions.DeviceInterfacesLib;
 using torneTec.InterfaceDefinitions.PlatformManagement;
 using torneTec.PlatformManagement.Automation;
@@ -31,28 +32,34 @@ namespace torneTec.PlatformAdapterObjects
         /// <summary>
         /// The extension this member belongs to.
         /// </summary>
+        [Browsable(false)]
         public ExtensionNGBase Parent { get; private set; }
 
         /// <summary>
         /// The driver of the board.
         /// </summary>
+        [Browsable(false)]
         public _Device ComDevice { get; set; }
 
         /// <summary>
         /// The node of this member in the platform tree.
         /// </summary>
+        [Browsable(false)]
         public PlatformNode Node { get; private set; }
 
         /// <summary>
         /// The name of the member within its extension.
         /// </summary>
+        [Browsable(false)]
         public string Name { get; internal set; }
 
+        [Browsable(false)]
         public string DisplayName
         {
             get { return Name; }
         }
 
+        [Browsable(false)]
         public string UniqueName
         {
             get { return PoExperimentName; }
@@ -61,6 +68,7 @@ namespace torneTec.PlatformAdapterObjects
         /// <summary>
         /// The name of the member within the experiment.
         /// </summary>
+        [Browsable(false)]
         public string PoExperimentName
         {
             get { return Parent == null ? Name : Parent.Name + "." + Name; }
@@ -69,21 +77,25 @@ namespace torneTec.PlatformAdapterObjects
         /// <summary>
         /// The name the driver is created with.
         /// </summary>
+        [Browsable(false)]
         public string DeviceName
         {
             get { return PoExperimentName; }
         }
 
+        [Browsable(false)]
         public bool IsVarDescActive
         {
             get { return variableDescription != null; }
         }
 
+        [Browsable(false)]
         public bool IsAssignable
         {
             get { return Parent != null && Parent.AssignedPlatform != null; }
         }
 
+        [Browsable(false)]
         public ConnectionState ConnectionState
         {
             get { return connectionState; }
@@ -94,11 +106,13 @@ namespace torneTec.PlatformAdapterObjects
             get { return ProvidedPlatformType; }
         }
 
+        [Browsable(false)]
         public object VariableDescriptions
         {
             get { return variableDescription; }
         }
 
+        [Browsable(false)]
         public object ActiveVariableDescription
         {
             get { return variableDescription; }
@@ -108,11 +122,13 @@ namespace torneTec.PlatformAdapterObjects
         /// The automation facade of this member, created from FacadeType when the member joins
         /// its extension.
         /// </summary>
+        [Browsable(false)]
         public object AutomationFacade { get; private set; }
 
         /// <summary>
         /// The variable description of the processor this member stands for.
         /// </summary>
+        [Browsable(false)]
         public virtual object VariableDescription
         {
             get { return variableDescription; }
@@ -123,12 +139,16 @@ namespace torneTec.PlatformAdapterObjects
             }
         }
 
+        [Browsable(false)]
         public abstract string Identifier { get; set; }
 
+        [Browsable(false)]
         public abstract string PoName { get; set; }
 
+        [Browsable(false)]
         public abstract PlatformType ProvidedPlatformType { get; }
 
+        [Browsable(false)]
         public abstract Type FacadeType { get; }
 
         public abstract void CreateComDevice();

@@ -238,7 +238,10 @@ namespace torneTec.Visualization.PropertyGrid
         public override bool ShouldSerializeValue(object component) { return inner.ShouldSerializeValue(Owner); }
         public override object GetEditor(Type editorBaseType) { return inner.GetEditor(editorBaseType); }
 
-        /// <summary>Rows for a list, bound children for an expandable object, else the property's converter.</summary>
+        /// <summary>
+        /// Rows for a list, bound children for an object whose declared type or own class is
+        /// expandable, else the property's converter.
+        /// </summary>
         public override TypeConverter Converter
         {
             get
@@ -248,7 +251,9 @@ namespace torneTec.Visualization.PropertyGrid
                     return new ListRowsConverter(grid);
                 }
                 TypeConverter converter = inner.Converter;
-                return converter.GetType() == typeof(ExpandableObjectConverter) ? new BoundObjectConverter(null, grid) : converter;
+                object value = converter.GetType() == typeof(ExpandableObjectConverter) || PropertyType.IsValueType ? null : inner.GetValue(Owner);
+                return converter.GetType() == typeof(ExpandableObjectConverter) || (value != null && TypeDescriptor.GetConverter(value).GetType() == typeof(ExpandableObjectConverter))
+                    ? new BoundObjectConverter(null, grid) : converter;
             }
         }
 
