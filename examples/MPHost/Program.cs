@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using torneTec.Common.Serialization;
 using torneTec.DAQServices;
@@ -10,6 +11,7 @@ using torneTec.InterfaceDefinitions.PlatformManagement;
 using torneTec.InterfaceDefinitions.PlatformManagement.Assignment;
 using torneTec.MPExperimentAdapter;
 using torneTec.PlatformManagement.Automation;
+using torneTec.PlatformManagement.Foundation;
 
 namespace MPHost
 {
@@ -66,6 +68,21 @@ namespace MPHost
                             Console.WriteLine("  {0}: {1}, port 0x{2:X}, serial {3}", child.ProcessorName, child.PlatformType,
                                 child.PortAddress, child.SerialNumber);
                         }
+                        if (adapter.AssignedPlatform == null)
+                        {
+                            // The host assigns the system to the registered system whose boards
+                            // match every member's new assignment info.
+                            RegisteredSystem configured = featureManager.Systems.FirstOrDefault(registered => adapter.GetChildren(ChildrenSelection.All)
+                                .Select(member => ((IPlatformAssignment2)member).AssignmentInfo)
+                                .All(memberInfo => registered.Boards.Any(board => new PlatformRegisterInfoComparer(memberInfo.Mode)
+                                    .Equals(PlatformRegisterInfo.Create(memberInfo), board.RegisterInfo))));
+                            if (configured != null)
+                            {
+                                adapter.SetAssignedPlatform(configured);
+                                Console.WriteLine("System {0} assigned to {1}", adapter.Name, configured.PoName);
+                                Show(adapter);
+                            }
+                        }
                     }
                     else
                     {
@@ -74,7 +91,15 @@ namespace MPHost
                 }
             }
 
-            automation.Connect();
+            try
+            {
+                automation.Connect();
+            }
+            catch (COMException e)
+            {
+                Console.Error.WriteLine("Cannot connect system {0}: {1}", adapter.Name, e.Message);
+                Environment.Exit(1);
+            }
             Console.WriteLine("Connected: {0}", automation.ConnectionState);
             automation.StartMeasurement();
             foreach (DAQMember member in adapter.MeasurementSystem.Members)
