@@ -251,9 +251,13 @@ namespace torneTec.Visualization.PropertyGrid
                     return new ListRowsConverter(grid);
                 }
                 TypeConverter converter = inner.Converter;
-                object value = converter.GetType() == typeof(ExpandableObjectConverter) || PropertyType.IsValueType ? null : inner.GetValue(Owner);
-                return converter.GetType() == typeof(ExpandableObjectConverter) || (value != null && TypeDescriptor.GetConverter(value).GetType() == typeof(ExpandableObjectConverter))
-                    ? new BoundObjectConverter(null, grid) : converter;
+                if (converter.GetType() == typeof(ExpandableObjectConverter))
+                {
+                    return new BoundObjectConverter(null, grid);
+                }
+                // A value declared as an interface or base type expands when its own class does.
+                object value = PropertyType.IsValueType ? null : inner.GetValue(Owner);
+                return value != null && TypeDescriptor.GetConverter(value).GetType() == typeof(ExpandableObjectConverter) ? new BoundObjectConverter(null, grid) : converter;
             }
         }
 
