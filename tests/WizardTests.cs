@@ -188,6 +188,29 @@ namespace torneTec.MPExperimentAdapter.Tests
         }
 
         [Fact]
+        public void MembersLeftWithoutABoardOfTheSelectedSystemKeepTheirGeneratedPorts()
+        {
+            MPExperimentAdapter adapter = Adapter();
+            Run(adapter, wizard =>
+            {
+                wizard.Item.MultiprocessorType = PlatformType.DS1006;
+                wizard.Click("addButton");
+                wizard.Click("addButton");
+                wizard.Click("addButton");
+                wizard.Finish();
+            });
+            // MP1 has two boards for the three members.
+            Run(adapter, wizard =>
+            {
+                wizard.Select("MP1");
+                Assert.Equal(new[] { "Processor1@0x300#1234", "Processor2@0x310#1235", "Processor3@0x320#" }, wizard.Shown);
+                // The rebuilt list reports its edits again, which drops the selection.
+                wizard.Edit(2, "PortAddress", "0x330");
+                Assert.Equal("---", wizard.General.SelectedPlatform.ToString());
+            });
+        }
+
+        [Fact]
         public void TheGeneralPageOffersTheAssignableSystemsOfTheFixedType()
         {
             FeatureManager hardware = new FeatureManager();

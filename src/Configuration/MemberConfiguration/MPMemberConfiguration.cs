@@ -178,10 +178,13 @@ namespace torneTec.MPExperimentAdapter.Configuration.MemberConfiguration
                             }
                         }
 
-                        // This dereferences the first entry of the family, so the selected system
-                        // needs a register entry left for each current member.
-                        member.PortAddress = FormatHelper.GetHexString(family.FirstOrDefault().PortAddress);
-                        member.SerialNumber = family.FirstOrDefault().SerialNumber;
+                        // A member left without a register entry keeps its generated port
+                        // address and has no serial number.
+                        if (null != family.FirstOrDefault())
+                        {
+                            member.PortAddress = FormatHelper.GetHexString(family.FirstOrDefault().PortAddress);
+                            member.SerialNumber = family.FirstOrDefault().SerialNumber;
+                        }
                         container.Members.Add(member);
 
                         children.Remove(family.FirstOrDefault());
