@@ -75,7 +75,7 @@ namespace torneTec.MPExperimentAdapter
 
             // With a group variable description, only members that have an active variable
             // description of their own are added and subscribed; without one, every member is
-            // added but none is subscribed, so no member changes are mirrored.
+            // added and subscribed.
             foreach (object m in ((IMultiprocessorPlatform)Parent).Platforms)
             {
                 if (Parent.VariableDescription !=  null)
@@ -90,6 +90,7 @@ namespace torneTec.MPExperimentAdapter
                 else
                 {
                     assignmentInfo.Add(((IPlatformAssignment2)m).AssignmentInfo);
+                    ((MPMemberSubstitute)m).AssignmentFacade.PropertyChanged += new PropertyChangedEventHandler(AssignmentFacade_PropertyChanged);
                 }
             }
 

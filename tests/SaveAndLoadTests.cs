@@ -74,6 +74,11 @@ namespace torneTec.MPExperimentAdapter.Tests
             Assert.False(secondBack.TopologyCheck);
             Assert.Equal(AssignmentMode.PortAddress, loaded.AssignmentInfo.Mode);
             Assert.Equal(2, loaded.AssignmentInfo.Children.Count());
+
+            // A setting changed on one loaded member reaches the other and the system.
+            ((MPMemberAssignmentFacade)back[1].Assignment).ConnectionTypeInternal = InterfaceConnectionType.Serial;
+            Assert.Equal(InterfaceConnectionType.Serial, firstBack.ConnectionType);
+            Assert.Equal(InterfaceConnectionType.Serial, loaded.AssignmentInfo.ConnectionType);
         }
 
         [Fact]
