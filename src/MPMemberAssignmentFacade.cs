@@ -96,6 +96,10 @@ namespace torneTec.MPExperimentAdapter
                             // refreshes the hex text shown for the rotary switch.
                             OnPropertyChanged("PortAddressInternal");
                         }
+                        else
+                        {
+                            throw new COMException(CommonResources.IDS_EXCEPT_PROP_ARGUMENT_OUT_OF_RANGE);
+                        }
                     }
                     else
                     {
@@ -109,15 +113,16 @@ namespace torneTec.MPExperimentAdapter
             {
                 get
                 {
-                    // An empty or missing serial number reads as 0 over automation, while the grid
-                    // shows "---" for the same state.
+                    // An empty or missing serial number, or text that is no number, reads as 0 over
+                    // automation, while the grid shows "---" for the empty state.
                     if (string.IsNullOrEmpty(AssignmentInfo.SerialNumber))
                     {
                         return 0;
                     }
                     else
                     {
-                        return int.Parse(AssignmentInfo.SerialNumber);
+                        int serialNumber;
+                        return int.TryParse(AssignmentInfo.SerialNumber, out serialNumber) ? serialNumber : 0;
                     }
                 }
                 set
@@ -225,9 +230,8 @@ namespace torneTec.MPExperimentAdapter
                     OnPropertyChanged("ModeInternal");
                     if (value == global::torneTec.PlatformManagement.Automation.AssignmentMode.PortAddress)
                     {
-                        // No change event is raised for the serial number here, unlike the port
-                        // address branch below.
                         AssignmentInfo.SerialNumber = string.Empty;
+                        OnPropertyChanged("SerialNumberInternal");
                     }
                     else if (value == global::torneTec.PlatformManagement.Automation.AssignmentMode.SerialNumber)
                     {

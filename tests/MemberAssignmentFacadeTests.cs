@@ -46,8 +46,8 @@ namespace torneTec.MPExperimentAdapter.Tests
         {
             IPmMPMemberAssignment assignment = NewFacade();
             assignment.PortAddress = 65520;
-            assignment.PortAddress = 65521;
-            assignment.PortAddress = -1;
+            Assert.Throws<COMException>(() => assignment.PortAddress = 65521);
+            Assert.Throws<COMException>(() => assignment.PortAddress = -1);
             Assert.Equal(65520, assignment.PortAddress);
             Assert.Throws<COMException>(() => assignment.Mode = AssignmentMode.None);
             Assert.Throws<COMException>(() => assignment.NetClient = "not a host!");
@@ -77,6 +77,10 @@ namespace torneTec.MPExperimentAdapter.Tests
             Assert.Equal("localhost", facade.NetClient);
             facade.IPAddressInternal = "---";
             Assert.Equal(string.Empty, facade.NetClient);
+
+            // Text that is no number, typed in the grid, reads as 0 over automation.
+            facade.SerialNumberInternal = "12a";
+            Assert.Equal(0, ((IPmMPMemberAssignment)facade).SerialNumber);
         }
 
         [Fact]
