@@ -74,6 +74,9 @@ namespace torneTec.MPExperimentAdapter.Configuration.GeneralConfiguration
         /// </summary>
         private bool IsValidConfiguration()
         {
+            // Cleared on every check so a message from an earlier failed check does not stay after
+            // the input is fixed.
+            control.InformationText = string.Empty;
             /* there must at least exist one valid platform i.e. if no variable description was passed and if there also exist no platform assigned*/
             if (!Coordinator.VarDescPresent && Coordinator.CurrentSystem.Platforms.Count == 0)
             {
@@ -84,9 +87,6 @@ namespace torneTec.MPExperimentAdapter.Configuration.GeneralConfiguration
                 }
             }
 
-            // Cleared on every check so a message from an earlier failed check does not stay after
-            // the input is fixed.
-            control.InformationText = string.Empty;
             if (GridObject.ConnectionType == InterfaceConnectionType.Net)
             {
                 string netClient = GridObject.NetClient;

@@ -145,6 +145,10 @@ namespace torneTec.MPExperimentAdapter.Configuration.MemberConfiguration
         {
             // The change event fires even when the item was not in the list.
             bool retVal = Members.Remove(item);
+            if (retVal)
+            {
+                item.ObjectChanged -= new ObjectChangedEventHandler(item_ObjectChanged);
+            }
             OnListChanged();
             return retVal;
         }
@@ -154,6 +158,10 @@ namespace torneTec.MPExperimentAdapter.Configuration.MemberConfiguration
         /// </summary>
         public void Clear()
         {
+            foreach (MPMemberItems item in Members)
+            {
+                item.ObjectChanged -= new ObjectChangedEventHandler(item_ObjectChanged);
+            }
             Members.Clear();
             OnListChanged();
         }
