@@ -686,24 +686,24 @@ namespace torneTec.MPExperimentAdapter
             var ds = stream as IDSSerializeExt;
             if (ds != null)
             {
-                var section = "AssignmentInfo";
+                var section = DS_SERIALIZE_ASSIGNMENT_INFO;
                 // NewSection returns 0 on success. On failure nothing is written and false is
                 // returned.
                 if (ds.NewSection(section) == 0)
                 {
                     // Null strings are written as empty strings, so on reading they come back as
                     // "" rather than null.
-                    ds.WriteData("AliasName", assignmentInfo.AliasName == null ? "" : assignmentInfo.AliasName);
-                    ds.WriteData("BoardName", assignmentInfo.BoardName == null ? "" : assignmentInfo.BoardName);
-                    ds.WriteData("ConnectionType", (int)assignmentInfo.ConnectionType);
-                    ds.WriteData("MACAddress", assignmentInfo.MACAddress == null ? "" : assignmentInfo.MACAddress);
-                    ds.WriteData("Mode", (int)assignmentInfo.Mode);
-                    ds.WriteData("NetClient", assignmentInfo.NetClient == null ? "" : assignmentInfo.NetClient);
-                    ds.WriteData("PlatformType", assignmentInfo.PlatformType);
-                    ds.WriteData("PortAddress", assignmentInfo.PortAddress);
-                    ds.WriteData("ProcessorName", assignmentInfo.ProcessorName == null ? "" : assignmentInfo.ProcessorName);
-                    ds.WriteData("SerialNumber", assignmentInfo.SerialNumber == null ? "" : assignmentInfo.SerialNumber);
-                    ds.WriteData("TopologyCheck", assignmentInfo.TopologyCheck ? 1 : 0);
+                    ds.WriteData(DS_SERIALIZE_VALUES_ALIASNAME, assignmentInfo.AliasName == null ? "" : assignmentInfo.AliasName);
+                    ds.WriteData(DS_SERIALIZE_VALUES_BOARDNAME, assignmentInfo.BoardName == null ? "" : assignmentInfo.BoardName);
+                    ds.WriteData(DS_SERIALIZE_VALUES_CONNECTIONTYPE, (int)assignmentInfo.ConnectionType);
+                    ds.WriteData(DS_SERIALIZE_VALUES_MACADDRESS, assignmentInfo.MACAddress == null ? "" : assignmentInfo.MACAddress);
+                    ds.WriteData(DS_SERIALIZE_VALUES_MODE, (int)assignmentInfo.Mode);
+                    ds.WriteData(DS_SERIALIZE_VALUES_NETCLIENT, assignmentInfo.NetClient == null ? "" : assignmentInfo.NetClient);
+                    ds.WriteData(DS_SERIALIZE_VALUES_PLATFORMTYPE, assignmentInfo.PlatformType);
+                    ds.WriteData(DS_SERIALIZE_VALUES_PORTADDRESS, assignmentInfo.PortAddress);
+                    ds.WriteData(DS_SERIALIZE_VALUES_PROCESSORNAME, assignmentInfo.ProcessorName == null ? "" : assignmentInfo.ProcessorName);
+                    ds.WriteData(DS_SERIALIZE_VALUES_SERIALNUMBER, assignmentInfo.SerialNumber == null ? "" : assignmentInfo.SerialNumber);
+                    ds.WriteData(DS_SERIALIZE_VALUES_TOPOLOGYCHECK, assignmentInfo.TopologyCheck ? 1 : 0);
                     ds.CloseSection();
                     ret = true;
                 }
@@ -719,26 +719,26 @@ namespace torneTec.MPExperimentAdapter
 
             bool retVal = false;
             var ds = stream as IDSSerializeExt;
-            string section = "AssignmentInfo";
+            string section = DS_SERIALIZE_ASSIGNMENT_INFO;
             bool openSucceeded = ds != null && ds.OpenSection(ref section) == 0;
             if (ds != null && AssignmentFacade.AssignmentInfo != null)
             {
-                if (openSucceeded && section.Equals("AssignmentInfo"))
+                if (openSucceeded && section.Equals(DS_SERIALIZE_ASSIGNMENT_INFO))
                 {
-                    var ident = "AliasName";
+                    var ident = DS_SERIALIZE_VALUES_ALIASNAME;
                     object value;
                     int intValue = 0;
                     ds.ReadData(ref ident, out value);
                     if (value != null)
                         AssignmentFacade.AssignmentInfo.AliasName = value.ToString();
 
-                    ident = "BoardName";
+                    ident = DS_SERIALIZE_VALUES_BOARDNAME;
                     value = null;
                     ds.ReadData(ref ident, out value);
                     if (value != null)
                         AssignmentFacade.AssignmentInfo.BoardName = value.ToString();
 
-                    ident = "ConnectionType";
+                    ident = DS_SERIALIZE_VALUES_CONNECTIONTYPE;
                     value = null;
                     ds.ReadData(ref ident, out value);
                     if (value != null)
@@ -750,13 +750,13 @@ namespace torneTec.MPExperimentAdapter
                             AssignmentFacade.AssignmentInfo.ConnectionType = (InterfaceConnectionType)intValue;
                     }
 
-                    ident = "MACAddress";
+                    ident = DS_SERIALIZE_VALUES_MACADDRESS;
                     value = null;
                     ds.ReadData(ref ident, out value);
                     if (value != null)
                         AssignmentFacade.AssignmentInfo.MACAddress = value.ToString();
 
-                    ident = "Mode";
+                    ident = DS_SERIALIZE_VALUES_MODE;
                     value = null;
                     ds.ReadData(ref ident, out value);
                     if (value != null)
@@ -766,13 +766,13 @@ namespace torneTec.MPExperimentAdapter
                             AssignmentFacade.AssignmentInfo.Mode = (AssignmentMode)intValue;
                     }
 
-                    ident = "NetClient";
+                    ident = DS_SERIALIZE_VALUES_NETCLIENT;
                     value = null;
                     ds.ReadData(ref ident, out value);
                     if (value != null)
                         AssignmentFacade.AssignmentInfo.NetClient = value.ToString();
 
-                    ident = "PlatformType";
+                    ident = DS_SERIALIZE_VALUES_PLATFORMTYPE;
                     value = null;
                     ds.ReadData(ref ident, out value);
                     if (value != null)
@@ -785,7 +785,7 @@ namespace torneTec.MPExperimentAdapter
                             AssignmentFacade.AssignmentInfo.PlatformType = platformType;
                     }
 
-                    ident = "PortAddress";
+                    ident = DS_SERIALIZE_VALUES_PORTADDRESS;
                     value = null;
                     ds.ReadData(ref ident, out value);
                     if (value != null)
@@ -795,19 +795,19 @@ namespace torneTec.MPExperimentAdapter
                             AssignmentFacade.AssignmentInfo.PortAddress = intValue;
                     }
 
-                    ident = "ProcessorName";
+                    ident = DS_SERIALIZE_VALUES_PROCESSORNAME;
                     value = null;
                     ds.ReadData(ref ident, out value);
                     if (value != null)
                         AssignmentFacade.AssignmentInfo.ProcessorName = value.ToString();
 
-                    ident = "SerialNumber";
+                    ident = DS_SERIALIZE_VALUES_SERIALNUMBER;
                     value = null;
                     ds.ReadData(ref ident, out value);
                     if (value != null)
                         AssignmentFacade.AssignmentInfo.SerialNumber = value.ToString();
 
-                    ident = "TopologyCheck";
+                    ident = DS_SERIALIZE_VALUES_TOPOLOGYCHECK;
                     value = null;
                     ds.ReadData(ref ident, out value);
                     if (value != null)
@@ -894,8 +894,7 @@ namespace torneTec.MPExperimentAdapter
         // Serialized items.
         public const string DS_SERIALIZE_ASSIGNMENT_INFO = "AssignmentInfo";
         /// <summary>
-        /// These names must match the keys written and read above, or saved settings no longer
-        /// load.
+        /// The keys written and read above; changing one means saved settings no longer load.
         /// </summary>
         public const string DS_SERIALIZE_VALUES_ALIASNAME = "AliasName";
         public const string DS_SERIALIZE_VALUES_BOARDNAME = "BoardName";
