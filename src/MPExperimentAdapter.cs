@@ -52,7 +52,7 @@ namespace torneTec.MPExperimentAdapter
             this.substituteType = null;
             // The first callback reports true exactly when no platform is assigned. The second
             // callback always reports false.
-            generalSettings = new MPGeneralSettings(() => AssignedPlatform == null ? true : false, () => false, this);
+            generalSettings = new MPGeneralSettings(() => AssignedPlatform == null, () => false, this);
         }
         #endregion
         
@@ -175,7 +175,8 @@ namespace torneTec.MPExperimentAdapter
 
                     }
 
-                    //ExperimentFacade는 생성자에서 초기화되므로, Null check만 수행한다.
+                    // The experiment facade is created in the constructor, so a null check is all
+                    // that is needed.
                     if (experimentFacade != null)
                     {
                       // Nothing on this path checks vardesc.VariableDescription or its Information
@@ -217,7 +218,7 @@ namespace torneTec.MPExperimentAdapter
                    // The FindAll filter above already requires IsVarDescActive, so this branch is
                    // always taken for the members visited here. The -1 default is therefore never
                    // passed on from this loop.
-                   if (((PlatformBaseSubstitute)member).IsVarDescActive)
+                   if (platformInstance.IsVarDescActive)
                     {
                         usedServiceID = ((IVDVariableDescription)platformInstance.VariableDescription).DeviceInfos[0].ServiceID;
                     }
@@ -225,7 +226,7 @@ namespace torneTec.MPExperimentAdapter
                     // ServiceID of 3 reaches InitializeMember as 2. Int32.Parse throws a
                     // FormatException if the registered serial number is not a plain decimal
                     // number.
-                    daqSystem.InitializeMember(((PlatformBaseSubstitute)member).Identifier, ConnectionType.Ethernet, rInfo.IPAddress, cPType, rInfo.PortAddress, Int32.Parse(rInfo.SerialNumber), usedServiceID - 1);
+                    daqSystem.InitializeMember(platformInstance.Identifier, ConnectionType.Ethernet, rInfo.IPAddress, cPType, rInfo.PortAddress, Int32.Parse(rInfo.SerialNumber), usedServiceID - 1);
                 }
             }
 
@@ -372,9 +373,9 @@ namespace torneTec.MPExperimentAdapter
         /// <summary>
         /// Determines the substituteType from the device type.
         /// </summary>
-        protected override void SetSubstituteTypeByDeviceTypeEnum(DeviceTypes platformType)
+        protected override void SetSubstituteTypeByDeviceTypeEnum(DeviceTypes deviceType)
         {
-            switch (platformType)
+            switch (deviceType)
             {
                 case DeviceTypes.DS1005:
                     substituteType = typeof(DS1005MemberSubstitute);
@@ -427,16 +428,16 @@ namespace torneTec.MPExperimentAdapter
             {
                 // The substitute type is derived from the platform only when no variable
                 // description has fixed it before, so an existing type is never overwritten here.
-                IPlatformRegisterInfo platformObject = ((IPlatformRegister)platform).RegisterInfo;
+                IPlatformRegisterInfo registerInfo = ((IPlatformRegister)platform).RegisterInfo;
 
-                IPlatformRegisterInfo member = platformObject.Children.FirstOrDefault();
+                IPlatformRegisterInfo firstMemberInfo = registerInfo.Children.FirstOrDefault();
 
-                if(member != null)
+                if(firstMemberInfo != null)
                 {
                     // Enum.Parse throws an ArgumentException if the registered type string is not
                     // a PlatformType name. The member type is taken from the first registered
                     // child only.
-                    SetSubstituteTypeByPlatformTypeEnum((PlatformType)Enum.Parse(typeof(PlatformType), member.PlatformType));
+                    SetSubstituteTypeByPlatformTypeEnum((PlatformType)Enum.Parse(typeof(PlatformType), firstMemberInfo.PlatformType));
              
                 }
                 
@@ -531,12 +532,12 @@ namespace torneTec.MPExperimentAdapter
 
                     // Only members that are still unassigned are filled in. Existing member
                     // assignments are kept.
-                    IEnumerable<IPlatformObject> allMembers = membersToAssignList.Where(t => ((IPlatformAssignment2)t).AssignedPlatform == null);
-                    if (allMembers.Count() > 0)
+                    IEnumerable<IPlatformObject> unassignedMembers = membersToAssignList.Where(t => ((IPlatformAssignment2)t).AssignedPlatform == null);
+                    if (unassignedMembers.Count() > 0)
                     {
                         IPlatformObjectGroup mpSys = ((IMPConfiguration)AssignedPlatform).Platforms;
 
-                        foreach (IPlatformObject member in allMembers)
+                        foreach (IPlatformObject member in unassignedMembers)
                         {
                             // The candidates are boards that have no extension associated with
                             // them. First() throws an InvalidOperationException when no such board
@@ -824,9 +825,7 @@ namespace torneTec.MPExperimentAdapter
 
         #region Automation
         //STA invoker order for later calls on automation interface to be executed in STA thread.
-#pragma warning disable 169
         private STAInvoker m_STAInvoker = new STAInvoker();
-#pragma warning restore 169
         #region IPmMultiProcessorPlatform Members
 
         IPmMultiprocessorGeneralSettings PlatformManagement.Automation.IPmMultiProcessorPlatform.GeneralSettings

@@ -78,10 +78,9 @@ namespace torneTec.MPExperimentAdapter
         {
             if (enumType == typeof(OnlineCalibrationBehavior))
             {
-                OnlineCalibrationBehavior onlineBehavior; 
                 // Any value outside these five cases is rejected for this property, even if the
                 // enum defines it; the base check is bypassed entirely for this enum type.
-                switch (onlineBehavior = (OnlineCalibrationBehavior)enumValue)
+                switch ((OnlineCalibrationBehavior)enumValue)
                     {
                         case OnlineCalibrationBehavior.None:
                         case OnlineCalibrationBehavior.OfflineCalibration:
@@ -234,7 +233,7 @@ namespace torneTec.MPExperimentAdapter
                 // An unparsable value is silently ignored and the current setting kept.
                 if (topoCheckSucces)
                 {
-                    EnableTopologyCheck = intEnableTopoCheck == 0 ? false : true;
+                    EnableTopologyCheck = intEnableTopoCheck != 0;
                 }
             }
             else

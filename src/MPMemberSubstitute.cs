@@ -259,9 +259,9 @@ namespace torneTec.MPExperimentAdapter
         {
             get
             {
-                var ist = (VariableDescription as IVDVariableDescription);
-                if (ist != null)
-                    return ist.Information.Name;
+                var vd = (VariableDescription as IVDVariableDescription);
+                if (vd != null)
+                    return vd.Information.Name;
                 return "---";
             }
         }
@@ -357,10 +357,6 @@ namespace torneTec.MPExperimentAdapter
             if (VariableDescription != null)
             {
                 Identifier = "";
-                IVDVariableDescription vd = VariableDescription as IVDVariableDescription;
-                if (vd != null && vd.DeviceInfos != null)
-                {
-                }
             }
         }
 
@@ -501,16 +497,12 @@ namespace torneTec.MPExperimentAdapter
 
         public MPMemberSubstitute()
         {
-            IsDisconnectedDelegate isDisconnectedDelegate = null;
             // The delegate reports disconnected exactly while no platform is assigned; the facade
             // uses it to decide its own availability.
-            if (isDisconnectedDelegate == null)
+            IsDisconnectedDelegate isDisconnectedDelegate = () =>
             {
-                isDisconnectedDelegate = () =>
-                {
-                    return ((IPlatformAssignment2)this).AssignedPlatform != null ? false : true;
-                };
-            }
+                return ((IPlatformAssignment2)this).AssignedPlatform == null;
+            };
 
             AssignmentFacade = new MPMemberAssignmentFacade(isDisconnectedDelegate);
             // Seeds the platform type so that info saved before any assignment still carries it.
@@ -626,14 +618,14 @@ namespace torneTec.MPExperimentAdapter
                     {
                         //search for corresponding member object in same configuration with the same processor name
                         children = ((IMPConfiguration)((IPlatformAssignment2)Parent).AssignedPlatform).Platforms;
-                        var obj = children.Find((z) => ((IMultiprocessorMember)z).ProcessorName.Equals(ProcessorName, StringComparison.InvariantCultureIgnoreCase));
+                        var boardByName = children.Find((z) => ((IMultiprocessorMember)z).ProcessorName.Equals(ProcessorName, StringComparison.InvariantCultureIgnoreCase));
 
                         // A matching board that already belongs to another extension is left
                         // alone, and the search falls through to register matching.
-                        if (obj != null && ((BasePlatformNG)obj).AssociatedExtension == null)
+                        if (boardByName != null && ((BasePlatformNG)boardByName).AssociatedExtension == null)
                         {
-                            ((IPlatformAssignment2)this).SetAssignedPlatform(obj);
-                            ((IPlatformAssignment)this).AssignmentInfo = new AssignmentInfo((((IPlatformAssignment)(IPlatformAssignment2)Parent).AssignmentInfo).Mode, ((IPlatformRegister)obj).RegisterInfo);
+                            ((IPlatformAssignment2)this).SetAssignedPlatform(boardByName);
+                            ((IPlatformAssignment)this).AssignmentInfo = new AssignmentInfo((((IPlatformAssignment)(IPlatformAssignment2)Parent).AssignmentInfo).Mode, ((IPlatformRegister)boardByName).RegisterInfo);
                             AssignmentFacade.AssignmentInfo.ProcessorName = ProcessorName;
                             return;
                         }
@@ -646,11 +638,11 @@ namespace torneTec.MPExperimentAdapter
                     // The comparer applies the same mode as the saved info, so it compares either
                     // port address or serial number.
                     var comparer = new PlatformRegisterInfoComparer(((IPlatformAssignment)this).AssignmentInfo.Mode);
-                    var obj2 = children.Find((z) => comparer.Equals(((IPlatformRegister)z).RegisterInfo, regInfo));
-                    if (obj2 != null && ((BasePlatformNG)obj2).AssociatedExtension == null)
+                    var boardByRegisterInfo = children.Find((z) => comparer.Equals(((IPlatformRegister)z).RegisterInfo, regInfo));
+                    if (boardByRegisterInfo != null && ((BasePlatformNG)boardByRegisterInfo).AssociatedExtension == null)
                     {
-                        ((IPlatformAssignment2)this).SetAssignedPlatform(obj2);
-                        ((IPlatformAssignment)this).AssignmentInfo = new AssignmentInfo((((IPlatformAssignment)(IPlatformAssignment2)Parent).AssignmentInfo).Mode, ((IPlatformRegister)obj2).RegisterInfo);
+                        ((IPlatformAssignment2)this).SetAssignedPlatform(boardByRegisterInfo);
+                        ((IPlatformAssignment)this).AssignmentInfo = new AssignmentInfo((((IPlatformAssignment)(IPlatformAssignment2)Parent).AssignmentInfo).Mode, ((IPlatformRegister)boardByRegisterInfo).RegisterInfo);
                         AssignmentFacade.AssignmentInfo.ProcessorName = ProcessorName;
                         return;
                     }
@@ -814,7 +806,7 @@ namespace torneTec.MPExperimentAdapter
                     {
                         retVal = int.TryParse((string)value, out intValue);
                         if (retVal)
-                            AssignmentFacade.AssignmentInfo.TopologyCheck = (intValue == 0 ? false : true);
+                            AssignmentFacade.AssignmentInfo.TopologyCheck = intValue != 0;
                     }
 
                     ds.CloseSection();
