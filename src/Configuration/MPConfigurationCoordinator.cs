@@ -92,15 +92,15 @@ namespace torneTec.MPExperimentAdapter.Configuration
         {
             get
             {
-                int num = 0;
+                int count = 0;
 
                 // Without a variable description and with no platforms, zero members are required
                 // regardless of the assignment info.
                 if (VarDescPresent || CurrentSystem.Platforms.Count > 0)
                 {
-                    num = CurrentSystem.AssignmentInfo.Children.Count();
+                    count = CurrentSystem.AssignmentInfo.Children.Count();
                 }
-                return num;
+                return count;
             }
         }
 
@@ -232,7 +232,7 @@ namespace torneTec.MPExperimentAdapter.Configuration
         internal void CancelWizard()
         {
             //Restore the status of the original object
-            CurrentSystem.GeneralSettings.RestoreGeneralSettingsFromCopy((GeneralSettings)GeneralSettingsCopy);
+            CurrentSystem.GeneralSettings.RestoreGeneralSettingsFromCopy(GeneralSettingsCopy);
         }
         #endregion
     }

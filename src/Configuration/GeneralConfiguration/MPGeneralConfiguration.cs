@@ -89,11 +89,10 @@ namespace torneTec.MPExperimentAdapter.Configuration.GeneralConfiguration
 
             if (GridObject.ConnectionType == InterfaceConnectionType.Net)
             {
+                // The helper takes the address by ref, so a local copy is passed to keep the grid
+                // value unchanged.
                 string netClient = GridObject.NetClient;
-                // The helper takes the address by ref, so a copy is passed to keep the grid value
-                // unchanged.
-                string tmpNetClient = netClient;
-                if (!NetworkClientsHelper.IsValidIpAddressOrHostName(ref tmpNetClient))
+                if (!NetworkClientsHelper.IsValidIpAddressOrHostName(ref netClient))
                 {
                     control.InformationText = "Invalid configuration: Net client undefined or invalid";
                     return false;
@@ -164,8 +163,8 @@ namespace torneTec.MPExperimentAdapter.Configuration.GeneralConfiguration
 
         private void InitializeSelectablePlatforms()
         {
-            var featureManager = FeatureManager.GetPlatformObjectAccess() as IPlatformObjectAccess;
-            var validplatforms = from p in featureManager.GetPlatformObjects ().Values
+            var platformObjectAccess = FeatureManager.GetPlatformObjectAccess() as IPlatformObjectAccess;
+            var validplatforms = from p in platformObjectAccess.GetPlatformObjects ().Values
                                     where p.ProvidedPlatformType == PlatformType.MPCExperimentAdapter
                                     && AssignmentHelper.IsAssignablePlatform(p, FeatureManager)
                                     select p;
@@ -194,12 +193,12 @@ namespace torneTec.MPExperimentAdapter.Configuration.GeneralConfiguration
             InitializeFromGivenPlatform(Coordinator.SelectedSystem);
         }
 
-        private void InitializeFromGivenPlatform(IPlatformObject iPlatformObject)
+        private void InitializeFromGivenPlatform(IPlatformObject platform)
         {
             // Unhooked while values are copied so each property write does not raise a
             // configuration change back into the coordinator; rehooked below.
             GridObject.ObjectChanged -= GridObject_ObjectChanged;
-            var sumInfo = iPlatformObject as IPlatformAssignment;
+            var sumInfo = platform as IPlatformAssignment;
             if ( sumInfo != null &&
                 sumInfo.AssignmentInfo != null )
             {
@@ -223,25 +222,25 @@ namespace torneTec.MPExperimentAdapter.Configuration.GeneralConfiguration
             else
             {
                 // platform has not been assigned yet -> take values from internal registration info
-                var regInfo = (IPlatformRegister)iPlatformObject;
+                var register = (IPlatformRegister)platform;
                 // The direct cast throws for an object that is neither an assignment nor a
                 // register; a null object passes through as null.
-                if ( regInfo != null &&
-                    regInfo.RegisterInfo != null &&
-                    regInfo.RegisterInfo.Children.Count () > 0 )
+                if ( register != null &&
+                    register.RegisterInfo != null &&
+                    register.RegisterInfo.Children.Count () > 0 )
                 {
-                    GridObject.ConnectionType = regInfo.RegisterInfo.Children.FirstOrDefault ().ConnectionType;
-                    if ( string.IsNullOrEmpty ( regInfo.RegisterInfo.Children.FirstOrDefault ().IPAddress ) )
+                    GridObject.ConnectionType = register.RegisterInfo.Children.FirstOrDefault ().ConnectionType;
+                    if ( string.IsNullOrEmpty ( register.RegisterInfo.Children.FirstOrDefault ().IPAddress ) )
                     {
                         GridObject.NetClient = string.Empty;
                     }
                     else
                     {
-                        GridObject.NetClient = regInfo.RegisterInfo.Children.FirstOrDefault ().IPAddress;
+                        GridObject.NetClient = register.RegisterInfo.Children.FirstOrDefault ().IPAddress;
                     }
                     // Registration stores the processor type as text; Enum.Parse throws if it
                     // names no PlatformType member.
-                    GridObject.MultiprocessorType = (PlatformType)Enum.Parse ( typeof ( PlatformType ), regInfo.RegisterInfo.Children.FirstOrDefault ().PlatformType );
+                    GridObject.MultiprocessorType = (PlatformType)Enum.Parse ( typeof ( PlatformType ), register.RegisterInfo.Children.FirstOrDefault ().PlatformType );
                 }
             }
             GridObject.ObjectChanged += GridObject_ObjectChanged;

@@ -119,7 +119,7 @@ namespace torneTec.MPExperimentAdapter.Configuration.MemberConfiguration
         {
             // The handler is detached while the list is rebuilt so that Clear and each Add do not
             // raise a platform configuration change per item.
-            container.Members.ListChanged -= this.Members_ListChanged;;
+            container.Members.ListChanged -= this.Members_ListChanged;
             container.Members.Clear();
             // With no selection, or the current system selected, the members come from the current
             // assignment; otherwise they are matched against the selected system's register info.
@@ -132,8 +132,7 @@ namespace torneTec.MPExperimentAdapter.Configuration.MemberConfiguration
                 {
                     foreach (torneTec.InterfaceDefinitions.PlatformManagement.Assignment.IAssignmentInfo child in platInfo.Children)
                     {
-                        MPMemberItems member;
-                        member = new MPMemberItems(container.Members);
+                        MPMemberItems member = new MPMemberItems(container.Members);
                         member.PortAddress = FormatHelper.GetHexString(child.PortAddress);
                         member.SerialNumber = child.SerialNumber;
                         member.ProcessorName = child.ProcessorName;
@@ -151,8 +150,7 @@ namespace torneTec.MPExperimentAdapter.Configuration.MemberConfiguration
                     List<IPlatformRegisterInfo> children = new List<IPlatformRegisterInfo>(regInfo.Children);
                     foreach (torneTec.InterfaceDefinitions.PlatformManagement.Assignment.IAssignmentInfo asgInfo in Coordinator.CurrentSystem.AssignmentInfo.Children)
                     {
-                        MPMemberItems member;
-                        member = new MPMemberItems(container.Members);
+                        MPMemberItems member = new MPMemberItems(container.Members);
                         member.ProcessorName = asgInfo.ProcessorName;
                         
                         // A register entry belongs to a member when its configured processor name

@@ -21,7 +21,7 @@ namespace torneTec.MPExperimentAdapter.Configuration.MemberConfiguration
 
         #endregion
 
-        #region Fileds
+        #region Fields
         private string processorName;
         private string serialNumber;
         private string portAddress;
@@ -45,7 +45,7 @@ namespace torneTec.MPExperimentAdapter.Configuration.MemberConfiguration
         [Browsable(false)]
         private MPMemberList Parent { get; set; }
 
-        #region Me in Platform SERIAL NUMBER, default editable
+        #region Serial Number
 
         public bool IsSerialNumberEditable
         {
@@ -61,7 +61,7 @@ namespace torneTec.MPExperimentAdapter.Configuration.MemberConfiguration
                 OnObjectChanged();
             }
         }
-        #endregion Me in Platform SERIALNUMBER, default editable
+        #endregion Serial Number
 
         #region Processor Name
 

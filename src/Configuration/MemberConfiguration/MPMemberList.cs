@@ -12,7 +12,6 @@ namespace torneTec.MPExperimentAdapter.Configuration.MemberConfiguration
     /// <summary>
     /// Object structure for our member items.
     /// </summary>
-    /// <viisibiliy>public</viisibiliy>
     [TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
     public class MPMemberList : IPropertyGridBaseList, INotifyListChanged, ISelectionChangedCallback, INotifyObjectChanged
     {
@@ -212,12 +211,12 @@ namespace torneTec.MPExperimentAdapter.Configuration.MemberConfiguration
             // returning the first unused one.
             for (int i = 0x300; i < 0x10000; i += 16)
             {
-                string str = FormatHelper.GetHexString(i);
-                var pgList = from mbr in Members
-                             where mbr.PortAddress == str
-                             select mbr;
-                if (pgList.Count() == 0)
-                    return str;
+                string portAddress = FormatHelper.GetHexString(i);
+                var membersOnPort = from mbr in Members
+                                    where mbr.PortAddress == portAddress
+                                    select mbr;
+                if (membersOnPort.Count() == 0)
+                    return portAddress;
             }
             // Null when every step up to 0xFFF0 is taken.
             return null;
